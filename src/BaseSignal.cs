@@ -41,8 +41,8 @@ public abstract class BaseSignal {
     /// Creates a new instance of BaseSignal.
     /// </summary>
     public BaseSignal() {
-        // Fires from the base constructor, before any derived field initializer has run, so the
-        // hook may see a signal whose callback list is not yet set.
+        // Fires from the base constructor, after the derived field initializers have run, so the
+        // hook already sees the signal's placeholder callback list.
         DebugInstanceCreated?.Invoke(this);
     }
 
